@@ -1,0 +1,71 @@
+namespace NationalInstruments.Skyline.Repository.RepositoryMessages
+{
+    [NationalInstruments.Skyline.MessageBus.MessageAttribute(Name = "RepositoryCheckForUpdatesResponse")]
+    public class RepositoryCheckForUpdatesResponse : NationalInstruments.Skyline.MessageBus.ResponseMessage
+    {
+        public const string Name = "RepositoryCheckForUpdatesResponse";
+        private NationalInstruments.Skyline.Repository.RepositoryMessages.RepositoryCheckForUpdatesResponseBody _body;
+        [Newtonsoft.Json.JsonConstructor()]
+        public RepositoryCheckForUpdatesResponse(NationalInstruments.Skyline.MessageBus.MessageHeader header, byte[] body) : 
+                base(header, body)
+        {
+        }
+        public RepositoryCheckForUpdatesResponse(NationalInstruments.Skyline.MessageBus.Interfaces.IRoutingSource routingSource, string jobId) : 
+                base("RepositoryCheckForUpdatesResponse", "application/json", routingSource.ReplyTo)
+        {
+            this.CorrelationId = routingSource.CorrelationId;
+            this.JobId = jobId;
+        }
+        public RepositoryCheckForUpdatesResponse(NationalInstruments.Skyline.MessageBus.Interfaces.IRoutingSource routingSource, NationalInstruments.Skyline.MessageBus.Error error) : 
+                base("RepositoryCheckForUpdatesResponse", "application/json", routingSource.ReplyTo)
+        {
+            this.CorrelationId = routingSource.CorrelationId;
+            this.Error = error;
+        }
+        [Newtonsoft.Json.JsonIgnore()]
+        public string JobId
+        {
+            get
+            {
+                return this.MessageBody.JobId;
+            }
+            set
+            {
+                this.MessageBody.JobId = value;
+            }
+        }
+        [Newtonsoft.Json.JsonIgnore()]
+        private NationalInstruments.Skyline.Repository.RepositoryMessages.RepositoryCheckForUpdatesResponseBody MessageBody
+        {
+            get
+            {
+                if (_body == null)
+                {
+                    string body = this.BodyString;
+                    _body = string.IsNullOrEmpty(body) ? new NationalInstruments.Skyline.Repository.RepositoryMessages.RepositoryCheckForUpdatesResponseBody() : Newtonsoft.Json.JsonConvert.DeserializeObject<NationalInstruments.Skyline.Repository.RepositoryMessages.RepositoryCheckForUpdatesResponseBody>(body, NationalInstruments.Skyline.MessageBus.MessageBase.DefaultConverters);
+                }
+                return _body;
+            }
+        }
+        protected override byte[] GetMessageBodyAsBytes()
+        {
+            return System.Text.Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(this.MessageBody, NationalInstruments.Skyline.MessageBus.MessageBase.DefaultConverters));
+        }
+        public static void ToLv(NationalInstruments.Skyline.MessageBus.GenericMessage generic)
+        {
+            NationalInstruments.Skyline.Repository.RepositoryMessages.RepositoryCheckForUpdatesResponseBody body = Newtonsoft.Json.JsonConvert.DeserializeObject<NationalInstruments.Skyline.Repository.RepositoryMessages.RepositoryCheckForUpdatesResponseBody>(System.Text.Encoding.UTF8.GetString(generic.BodyBytes), NationalInstruments.Skyline.MessageBus.MessageBase.DefaultConverters);
+            generic.BodyBytes = System.Text.Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(body, NationalInstruments.Skyline.MessageBus.JsonConverters.LabviewJsonConverter.Instance));
+        }
+        public static void FromLv(NationalInstruments.Skyline.MessageBus.GenericMessage generic)
+        {
+            NationalInstruments.Skyline.Repository.RepositoryMessages.RepositoryCheckForUpdatesResponseBody body = Newtonsoft.Json.JsonConvert.DeserializeObject<NationalInstruments.Skyline.Repository.RepositoryMessages.RepositoryCheckForUpdatesResponseBody>(System.Text.Encoding.UTF8.GetString(generic.BodyBytes), NationalInstruments.Skyline.MessageBus.JsonConverters.LabviewJsonConverter.Instance);
+            generic.BodyBytes = System.Text.Encoding.UTF8.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(body, NationalInstruments.Skyline.MessageBus.MessageBase.DefaultConverters));
+        }
+        public string GetBodyLogString()
+        {
+            string logStr = string.Empty;
+            logStr += string.Format(System.Globalization.CultureInfo.InvariantCulture, "JobId={0} | ", this.JobId);
+            return logStr;
+        }
+    }
+}

@@ -1,0 +1,137 @@
+using Newtonsoft.Json;
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using MB = NationalInstruments.Skyline.MessageBus;
+
+namespace NationalInstruments.Skyline.Repository.RepositoryMessages
+{
+    /// <summary>
+    /// Create feed response message
+    /// </summary>
+    [MB.Message(Name = "RepositoryCreateFeedResponse")]
+    public class RepositoryCreateFeedResponse : MB.ResponseMessage
+    {
+        /// <summary>
+        /// The message name.
+        /// </summary>
+        public new const string Name = "RepositoryCreateFeedResponse";
+
+        private RepositoryCreateFeedResponseBody _body;
+
+        /// <summary>
+        /// Constructor used for deserializing incoming messages.
+        /// </summary>
+        /// <param name="header">Message header.</param>
+        /// <param name="body">Body for message.</param>
+        [JsonConstructor]
+        public RepositoryCreateFeedResponse(MB.MessageHeader header, byte[] body)
+            : base(header, body)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="RepositoryCreateFeedResponse" /> class.
+        /// </summary>
+        /// <param name="routingSource">The routing source of the incoming reuqest message.</param>
+        /// <param name="jobId">A unique identifier that can be used to locate the status of the job at a later time.</param>
+        public RepositoryCreateFeedResponse(MB.Interfaces.IRoutingSource routingSource, string jobId)
+            : base(Name, MB.MessageBase.MimeTypes.Json, routingSource.ReplyTo)
+        {
+
+            CorrelationId = routingSource.CorrelationId;
+            JobId = jobId;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="RepositoryCreateFeedResponse" /> class.
+        /// </summary>
+        /// <param name="routingSource">The routing source of the incoming reuqest message.</param>
+        /// <param name="error">Error object that describes the error condition.</param>
+        public RepositoryCreateFeedResponse(MB.Interfaces.IRoutingSource routingSource, MB.Error error)
+            : base(Name, MB.MessageBase.MimeTypes.Json, routingSource.ReplyTo)
+        {
+
+            CorrelationId = routingSource.CorrelationId;
+            Error = error;
+        }
+
+        /// <summary>
+        /// A unique identifier that can be used to locate the status of the job at a later time.
+        /// </summary>
+        [JsonIgnore]
+        public string JobId
+        {
+
+            get { return MessageBody.JobId; }
+            set { MessageBody.JobId = value; }
+        }
+
+        [JsonIgnore]
+        private RepositoryCreateFeedResponseBody MessageBody
+        {
+
+            get
+            {
+                if (_body == null)
+                {
+                    string instr = BodyString;
+                    if (string.IsNullOrEmpty(instr))
+                    {
+                        _body = new RepositoryCreateFeedResponseBody();
+                    }
+                    else
+                    {
+                        _body = JsonConvert.DeserializeObject<RepositoryCreateFeedResponseBody>(instr, DefaultConverters);
+                    }
+                }
+
+                return _body;
+            }
+        }
+
+        /// <summary>
+        /// Gets the messagebody as bytes.
+        /// </summary>
+        /// <returns>Array of bytes that contains body.</returns>
+        protected override byte[] GetMessageBodyAsBytes()
+        {
+            return Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(MessageBody, DefaultConverters));
+        }
+
+        /// <summary>
+        /// Sets up conversion from root to lv. Message must supply this.
+        /// </summary>
+        /// <param name="generic">Generic message that received the conversion</param>
+        public static void ToLv(MB.GenericMessage generic)
+        {
+
+            RepositoryCreateFeedResponseBody messageBody = JsonConvert.DeserializeObject<RepositoryCreateFeedResponseBody>(Encoding.UTF8.GetString(generic.BodyBytes), DefaultConverters);
+            generic.BodyBytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(messageBody, MB.JsonConverters.LabviewJsonConverter.Instance));
+        }
+
+        /// <summary>
+        /// Sets up conversion from lv to root. Message must supply this.
+        /// </summary>
+        /// <param name="generic">Generic message that received the conversion</param>
+        public static void FromLv(MB.GenericMessage generic)
+        {
+
+            RepositoryCreateFeedResponseBody messageBody = JsonConvert.DeserializeObject<RepositoryCreateFeedResponseBody>(Encoding.UTF8.GetString(generic.BodyBytes), MB.JsonConverters.LabviewJsonConverter.Instance);
+            generic.BodyBytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(messageBody, DefaultConverters));
+        }
+
+        /// <summary>
+        /// Gets stringified message for logging
+        /// </summary>
+        /// <returns>String version of the body.</returns>
+        public string GetBodyLogString()
+        {
+
+            var retVal = string.Empty;
+            retVal += string.Format(CultureInfo.InvariantCulture, "JobId={0} | ", JobId);
+            return retVal;
+        }
+    }
+}
