@@ -5,7 +5,6 @@ using System.Text;
 using Newtonsoft.Json;
 using NationalInstruments;
 using NationalInstruments.Skyline.MessageBus;
-using NationalInstruments.Skyline.MessageBus.MessageValidation;
 using NationalInstruments.Skyline.MessageBus.Interfaces;
 using NationalInstruments.Skyline.MessageBus.JsonConverters;
 
