@@ -5,5 +5,14 @@ namespace NationalInstruments.Skyline.Repository.RepositoryMessages
     /// </summary>
     public enum JobReturnType
     {
+        /// <summary>
+        /// The result is a feed.
+        /// </summary>
+        Feed,
+
+        /// <summary>
+        /// The result is an update descriptor list.
+        /// </summary>
+        UpdateDescriptorList,
     }
 }

@@ -6,6 +6,11 @@ namespace NationalInstruments.Skyline.Repository.RepositoryMessages
     public enum JobStatus
     {
         /// <summary>
+        /// The job is created and waits to run.
+        /// </summary>
+        Queued,
+
+        /// <summary>
         /// The job is running.
         /// </summary>
         Running,

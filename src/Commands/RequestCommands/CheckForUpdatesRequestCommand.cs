@@ -153,7 +153,7 @@ namespace NationalInstruments.Skyline.Repository.Commands.RequestCommands
                     var getVersionsResult = await _context.FileSubsystem.GetRemoteFeedVersionInfo(packageSource);
                     if (getVersionsResult.HasError)
                     {
-                        _context.LogInfo($"Package source {packageSource} unavailable: {getVersionsResult.ErrorMessage} ");
+                        _context.LogInfo($"Package source {packageSource} unavailable: {getVersionsResult.ErrorMessage.MessageBusError} ");
                         continue;
                     }
                     latestPackages.UnionWith(getVersionsResult.PackagesGroupedByVersion.GetMostRecentVersions());
