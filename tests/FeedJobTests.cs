@@ -182,6 +182,31 @@ namespace NationalInstruments.Skyline.Repository.Tests
         }
 
         [Fact]
+        public async Task APooledPackageIsReusedAndAnotherFileOfItsNameIsAConflictUnlessOverwritten()
+        {
+            using var repository = new TestRepository();
+            var context = repository.CreateContext();
+            var first = repository.AddFeed("first");
+            var second = repository.AddFeed("second");
+            var remote = repository.MakeRemoteFeed("remote", ("a", "1.0"));
+            var pooled = (await Import(context, first, remote, ("a", "1.0"))).Feed.PackageReferences.Single();
+
+            Assert.Equal(pooled, (await Import(context, second, remote, ("a", "1.0"))).Feed.PackageReferences.Single());
+
+            var otherRemote = repository.MakeRemoteFeed("other", ("a", "1.0"));
+            var conflict = await Import(context, second, otherRemote, ("a", "1.0"));
+            Assert.Equal("Repository.PackagePoolFileConflict", conflict.ErrorMessage.Name);
+            Assert.Equal(new[] { PackageFileName("a", "1.0"), "first, second" }, conflict.ErrorMessage.Args);
+
+            var request = new RepositoryImportPackagesRequest(second.Id, new List<PackageImportDescriptor> { Descriptor(otherRemote, "a", "1.0") }, true, false);
+            var overwritten = (FeedJobResult)await new ImportPackagesRequestCommand(context, request, second.Id).ExecuteAsync();
+            Assert.Null(overwritten.ErrorMessage);
+            Assert.Equal(pooled, overwritten.Feed.PackageReferences.Single());
+            Assert.Equal(File.ReadAllBytes(Path.Combine(repository.Root, "remote", "other", PackageFileName("a", "1.0"))),
+                File.ReadAllBytes(context.FileSubsystem.GetPackagePath(PackageFileName("a", "1.0"))));
+        }
+
+        [Fact]
         public async Task CheckForUpdatesSkipsAnUnreachablePackageSource()
         {
             using var repository = new TestRepository();

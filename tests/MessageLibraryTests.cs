@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using NationalInstruments.Skyline.MessageBus;
 using NationalInstruments.Skyline.MessageBus.Interfaces;
+using NationalInstruments.Skyline.Repository.Errors;
 using NationalInstruments.Skyline.Repository.RepositoryMessageLibraryMessages.LvConversion;
 using NationalInstruments.Skyline.Repository.RepositoryMessages;
 using Newtonsoft.Json.Linq;
@@ -32,7 +33,7 @@ namespace NationalInstruments.Skyline.Repository.Tests
             Assert.Equal(JArray.FromObject(descriptors).ToString(), JArray.FromObject(received.PackageImportDescriptors).ToString());
             Assert.Null(received.ToGenericMessage().ToRepositoryCleanFeedRequest());
 
-            var error = new Error(ErrorCode.Register("Repository", "FeedNotFound", "A feed with the Id '{0}' was not found."), new[] { "5f0c6a1e2b3c4d5e6f708192" });
+            var error = new Error(ErrorCodes.RepositoryServiceFeedNotFound, new[] { "5f0c6a1e2b3c4d5e6f708192" });
             var response = LineTransport.Parse(LineTransport.Format(new RepositoryImportPackagesResponse(request, error).ToGenericMessage()))
                 .ToRepositoryImportPackagesResponse();
 

@@ -63,7 +63,7 @@ namespace NationalInstruments.Skyline.Repository.Tests
             Assert.Equal(new BsonArray { "p1" }, feed["PackageReferences"]);
             Assert.False(feed.Contains("Packages"));
             Assert.Equal(new BsonArray { "f1" }, packages.Find(FilterDefinition<BsonDocument>.Empty).Single()["FeedReferences"]);
-            Assert.Equal(0, jobs.Find(FilterDefinition<BsonDocument>.Empty).ToList().Count);
+            Assert.Empty(jobs.Find(FilterDefinition<BsonDocument>.Empty).ToList());
         }
 
         [Fact]
