@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
 using NationalInstruments.Skyline.Repository.Model;
 using NationalInstruments.Skyline.Repository.Tuples;
@@ -42,14 +41,7 @@ namespace NationalInstruments.Skyline.Repository.Commands.HelperCommands
         internal async Task<CreatePackageResult> ExecuteAsync()
         {
             var fileName = Path.GetFileName(_packageUri ?? string.Empty);
-            var extension = Path.GetExtension(fileName);
-            if (!_context.PackageSubsystem.WindowsPlatformExtensions.Concat(_context.PackageSubsystem.LinuxPlatformExtensions)
-                .Contains(extension, StringComparer.OrdinalIgnoreCase))
-            {
-                return new CreatePackageResult(_context.ErrorSubsystem.MakeInvalidPackageFileNameError(fileName));
-            }
-
-            if (!_context.FeedSubsystem.IsCompatiblePackage(_feed.Platform, extension))
+            if (!_context.FeedSubsystem.IsCompatiblePackage(_feed.Platform, Path.GetExtension(fileName)))
             {
                 return new CreatePackageResult(_context.ErrorSubsystem.MakeRemoteIncompatiblePackageError(_packageUri, _feed));
             }

@@ -43,11 +43,6 @@ namespace NationalInstruments.Skyline.Repository.Commands.HelperCommands
                 return feedResult.HasError ? feedResult : new FeedResult(_context.ErrorSubsystem.MakeFeedWithIdNotFoundError(_feedId));
             }
 
-            if (!_packageIds.Any())
-            {
-                return feedResult;
-            }
-
             feedResult = await _context.DatabaseSubsystem.RemovePackageReferencesAsync(_feedId, _packageIds);
             if (feedResult.HasError || !_updateFeedIndex)
             {
