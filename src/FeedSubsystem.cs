@@ -220,7 +220,7 @@ namespace NationalInstruments.Skyline.Repository
 
         internal string TruncateFeedName(string feedName)
         {
-            return feedName.Substring(0, System.Math.Min(_context.FileSubsystem.GetFeedDirectoryPathFromName(feedName).Length, FeedNameMaxLength));
+            return feedName.Substring(0, System.Math.Min(feedName.Length, FeedNameMaxLength - FileSubsystem.RepositoryBasePath.Length));
         }
     }
 }

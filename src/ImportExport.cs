@@ -190,7 +190,7 @@ namespace NationalInstruments.Skyline.Repository
             {
                 if (!PackagesGroupedByVersion.ContainsKey(pair.Key))
                 {
-                    PackagesGroupedByVersion.Add(pair.Key, pair.Value);
+                    PackagesGroupedByVersion.Add(pair.Key, new SortedSet<PackageVersionMetadata>(pair.Value, _packageVersionMetadataComparer));
                 }
                 else
                 {

@@ -226,6 +226,18 @@ namespace NationalInstruments.Skyline.Repository.Tests
             Assert.Contains($"Package source {unreachable} unavailable: Repository.CouldNotDownloadFeedIndexFile", repository.Log.ToString());
         }
 
+        [Fact]
+        public void TruncateFeedNameKeepsTheFeedDirectoryPathWithinItsLimit()
+        {
+            using var repository = new TestRepository();
+            var feeds = repository.CreateContext().FeedSubsystem;
+
+            Assert.Equal("feed", feeds.TruncateFeedName("feed"));
+            var truncated = feeds.TruncateFeedName(new string('a', 300));
+            Assert.Null(feeds.ValidateName(truncated));
+            Assert.NotNull(feeds.ValidateName(truncated + "a"));
+        }
+
         private static async Task<FeedJobResult> Import(RepositoryContext context, FeedModel feed, string remote, params (string Name, string Version)[] packages)
         {
             var descriptors = packages.Select(t => Descriptor(remote, t.Name, t.Version)).ToList();

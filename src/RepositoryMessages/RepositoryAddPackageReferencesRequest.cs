@@ -116,7 +116,7 @@ namespace NationalInstruments.Skyline.Repository.RepositoryMessages
         {
             string logString = string.Empty;
             logString += string.Format(CultureInfo.InvariantCulture, "FeedId={0} | ", FeedId);
-            logString += string.Format(CultureInfo.InvariantCulture, "PackageReferences={0} | ", PackageReferences);
+            logString += string.Format(CultureInfo.InvariantCulture, "PackageReferences={0} | ", JsonConvert.SerializeObject(PackageReferences, DefaultConverters));
             return logString;
         }
     }

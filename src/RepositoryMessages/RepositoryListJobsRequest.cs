@@ -95,10 +95,10 @@ namespace NationalInstruments.Skyline.Repository.RepositoryMessages
         {
             var logString = string.Empty;
 
-            logString += string.Format(CultureInfo.InvariantCulture, "Ids={0} | ", Ids);
-            logString += string.Format(CultureInfo.InvariantCulture, "Operations={0} | ", Operations);
-            logString += string.Format(CultureInfo.InvariantCulture, "Statuses={0} | ", Statuses);
-            logString += string.Format(CultureInfo.InvariantCulture, "ResourceIds={0} | ", ResourceIds);
+            logString += string.Format(CultureInfo.InvariantCulture, "Ids={0} | ", JsonConvert.SerializeObject(Ids, DefaultConverters));
+            logString += string.Format(CultureInfo.InvariantCulture, "Operations={0} | ", JsonConvert.SerializeObject(Operations, DefaultConverters));
+            logString += string.Format(CultureInfo.InvariantCulture, "Statuses={0} | ", JsonConvert.SerializeObject(Statuses, DefaultConverters));
+            logString += string.Format(CultureInfo.InvariantCulture, "ResourceIds={0} | ", JsonConvert.SerializeObject(ResourceIds, DefaultConverters));
 
             return logString;
         }

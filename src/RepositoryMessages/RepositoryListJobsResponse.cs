@@ -81,7 +81,7 @@ namespace NationalInstruments.Skyline.Repository.RepositoryMessages
         {
             var logString = string.Empty;
 
-            logString += string.Format(CultureInfo.InvariantCulture, "Jobs={0} | ", Jobs);
+            logString += string.Format(CultureInfo.InvariantCulture, "Jobs={0} | ", JsonConvert.SerializeObject(Jobs, DefaultConverters));
 
             return logString;
         }

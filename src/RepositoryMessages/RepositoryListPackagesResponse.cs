@@ -91,7 +91,7 @@ namespace NationalInstruments.Skyline.Repository.RepositoryMessages
         public string GetBodyLogString()
         {
             string logString = string.Empty;
-            logString += string.Format(CultureInfo.InvariantCulture, "Packages={0} | ", Packages);
+            logString += string.Format(CultureInfo.InvariantCulture, "Packages={0} | ", JsonConvert.SerializeObject(Packages, DefaultConverters));
             return logString;
         }
     }

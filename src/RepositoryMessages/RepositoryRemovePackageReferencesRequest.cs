@@ -178,7 +178,7 @@ namespace NationalInstruments.Skyline.Repository.RepositoryMessages
         {
             string retval = string.Empty;
                 retval += string.Format(CultureInfo.InvariantCulture, "FeedId={0} | ", FeedId);
-                retval += string.Format(CultureInfo.InvariantCulture, "PackageReferences={0} | ", PackageReferences);
+                retval += string.Format(CultureInfo.InvariantCulture, "PackageReferences={0} | ", JsonConvert.SerializeObject(PackageReferences, DefaultConverters));
                 retval += string.Format(CultureInfo.InvariantCulture, "DeleteIfLastReference={0} | ", DeleteIfLastReference);
             return retval;
         }

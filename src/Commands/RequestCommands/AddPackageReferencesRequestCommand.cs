@@ -66,10 +66,10 @@ namespace NationalInstruments.Skyline.Repository.Commands.RequestCommands
             }
             finally
             {
+                await _context.DatabaseSubsystem.SetFeedReadyAsync(_request.FeedId, true);
+
                 _context.SynchronizationSubsystem.ReleasePackageLocks(packageLocks);
                 _context.SynchronizationSubsystem.ReleaseFeedLock(feedLock);
-
-                await _context.DatabaseSubsystem.SetFeedReadyAsync(_request.FeedId, true);
             }
         }
     }
