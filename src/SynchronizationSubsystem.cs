@@ -187,13 +187,13 @@ namespace NationalInstruments.Skyline.Repository
             lock (_feedLocks)
             {
 
-                foreach (var uriOfFeed in uniqueSortedFeedIds)
+                foreach (var feedId in uniqueSortedFeedIds)
                 {
                     RepositoryLock feedLock;
-                    if (!_feedLocks.TryGetValue(uriOfFeed, out feedLock))
+                    if (!_feedLocks.TryGetValue(feedId, out feedLock))
                     {
-                        feedLock = new RepositoryLock(uriOfFeed);
-                        _feedLocks.Add(uriOfFeed, feedLock);
+                        feedLock = new RepositoryLock(feedId);
+                        _feedLocks.Add(feedId, feedLock);
                     }
                     else
                     {

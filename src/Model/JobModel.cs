@@ -107,9 +107,7 @@ namespace NationalInstruments.Skyline.Repository.Model
             {
                 if(feedsJobResult.Feeds != null)
                 {
-                    var feeds = feedsJobResult.Feeds;
-                    var feedIds = feeds?.Select(t => t?.Id).ToList();
-                    ResourceIds = feedIds;
+                    ResourceIds = feedsJobResult.Feeds.Select(t => t?.Id).ToList();
                 }
             }
             

@@ -41,10 +41,10 @@ namespace NationalInstruments.Skyline.Repository.Tuples
             SuccessfullyImportedPackageUris = successfullyImportedPackageUris;
         }
 
-        public ImportPackagesResult(PackageAdditionMetadata packageData, HashSet<string> successfullyImportedPackageUriUris)
+        public ImportPackagesResult(PackageAdditionMetadata packageData, HashSet<string> successfullyImportedPackageUris)
         {
             PackageData = packageData;
-            SuccessfullyImportedPackageUris = successfullyImportedPackageUriUris;
+            SuccessfullyImportedPackageUris = successfullyImportedPackageUris;
         }
     }
 }
